@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.IO;
 using Xunit;
@@ -34,6 +35,46 @@ namespace TbtDchInstallerShared.Tests
                 packages.CreateSubdirectory("WixSharp.wix.bin.3.11.0");
 
                 Assert.Equal(Path.Combine(packages.FullName, "WixSharp.wix.bin.3.11.2") + "\\tools\\bin", Utilities.GetWixBinariesPath());
+            }
+        }
+
+        [Fact]
+        public void SignFile_RunsTheScriptThroughCmd_ThrowsWhenItFails_AndHidesTheCredentials()
+        {
+            var stubs = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(stubs, "stubs")))
+            {
+                stubs = Path.GetDirectoryName(stubs);
+            }
+            stubs = Path.Combine(stubs, "stubs");
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", stubs + ":" + path);
+            try
+            {
+                using (var dir = new TempWorkingDirectory("bin"))
+                {
+                    Directory.CreateDirectory(Path.Combine(dir.Root, "Scripts"));
+                    File.Copy(Path.Combine(stubs, "Scripts", "SignFile.bat"), Path.Combine(dir.Root, "Scripts", "SignFile.bat"));
+                    var file = Path.Combine(Environment.CurrentDirectory, "file one.exe");
+                    File.WriteAllText(file, "binary");
+                    var logger = new ListLogger();
+
+                    Utilities.SignFile(file, logger);
+                    Assert.Contains("Signed " + file + "\n", logger.Messages);
+
+                    var exception = Assert.Throws<Exception>(() => Utilities.SignFile(file + ".missing", logger));
+                    Assert.Equal("Failed to sign " + file + ".missing", exception.Message);
+
+                    // "..\Scripts\Credentials.txt" is one file name on Linux
+                    File.WriteAllText(TbtDchInstallerConfig.SignCredentialsFilePath, "user secret");
+                    var credentialsLogger = new ListLogger();
+                    Utilities.SignFile(file, credentialsLogger);
+                    Assert.DoesNotContain(credentialsLogger.Messages, message => message.Contains("secret"));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
             }
         }
     }

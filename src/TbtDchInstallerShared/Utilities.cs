@@ -62,7 +62,7 @@ namespace TbtDchInstallerShared
 
         public static string WrapArgWithQuotesForRunProcess(string arg)
         {
-            return arg;
+            return "\"" + arg + "\"";
         }
     }
 }
