@@ -18,9 +18,9 @@ namespace TbtDchInstallerShared.Tests
         }
 
         [Fact]
-        public void RunProcess_KillsAProgramStillRunningAfterTimeout()
+        public void RunProcess_KillsAProgramStillRunningAfterTimeout_EvenWithItsOutputOpen()
         {
-            var result = ProcessRunner.RunProcess("sh", "-c \"exec >/dev/null; exec sleep 30\"", out var output, timeoutMs: 500);
+            var result = ProcessRunner.RunProcess("sh", "-c \"sleep 30\"", out var output, timeoutMs: 500);
 
             Assert.Equal(-1, result);
             Assert.Equal(string.Empty, output);

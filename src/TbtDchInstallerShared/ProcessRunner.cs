@@ -23,12 +23,13 @@ namespace TbtDchInstallerShared
 
                 // need to be read before exit - big output will block otherwise 
                 logger?.Log("Process started");
-                var result = process.StandardOutput.ReadToEnd();
+                var reading = process.StandardOutput.ReadToEndAsync();
 
                 process.WaitForExit(timeoutMs);
 
                 if (process.HasExited)
                 {
+                    var result = reading.Result;
                     logger?.Log("Finished running process " + fileName + " with args - " + args);
                     logger?.Log("--------------------------------------------------------");
                     logger?.Log("Process output:");
