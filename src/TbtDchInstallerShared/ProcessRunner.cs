@@ -55,7 +55,7 @@ namespace TbtDchInstallerShared
 
         public static int RunPowerShellInProcess(string args, out string output, ILogger logger = null, int timeoutMs = 60000)
         {
-            return RunProcess((_PrependWithSystemDirectory("WindowsPowerShell\\v1.0\\powershell.exe")), args, out output, logger, timeoutMs);
+            return RunProcess(_PrependWithSystemDirectory("WindowsPowerShell\\v1.0\\powershell.exe"), args, out output, logger, timeoutMs);
         }
 
         private static string _PrependWithSystemDirectory(string toolName)
