@@ -31,8 +31,8 @@ namespace TbtDchInstallerShared
             {
                 using (var reader = new StreamReader(TbtDchInstallerConfig.SignCredentialsFilePath))
                 {
-                    var lines = reader.ReadToEnd().Split(' ');
-                    args += " " + lines[0] + " " + lines[1];
+                    var credentials = reader.ReadToEnd().Split(' ');
+                    args += " " + credentials[0] + " " + credentials[1];
                 }
                 processLogger = null;
             }
